@@ -3,6 +3,7 @@ using Microsoft.Xna.Framework.Graphics;
 using Drawing;
 using FingaNinja;
 using XNATweener;
+using Managers;
 
 namespace Components
 {
@@ -85,10 +86,10 @@ namespace Components
 			if (Utils.IsPointInRectangle(pt, _scaledHitRect.Value)) {
 
 				if (forcePlaySoundEffect) {
-					Game1.SoundManager.ForcePlaySoundEffect((int) SoundManager.SoundEffects.SE_MENU_TAP);
+					Game1.SoundManager.ForcePlaySoundEffect(SoundManager.SND_BUTTON_CLICK);
 				}
 				else {
-					Game1.SoundManager.PlaySoundEffect((int) SoundManager.SoundEffects.SE_MENU_TAP);
+					Game1.SoundManager.PlaySoundEffect(SoundManager.SND_BUTTON_CLICK);
 				}
 
 				_state													= STATE_DOWN;

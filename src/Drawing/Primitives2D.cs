@@ -4,10 +4,7 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
-using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Input;
-using Microsoft.Xna.Framework.Net;
-using Microsoft.Xna.Framework.Storage;
 
 namespace Drawing
 {
@@ -32,6 +29,11 @@ namespace Drawing
 			CreatePixel(spriteBatch);
 			// Rotation is about the rectangle's top-left corner, since the origin is Vector2.Zero.
 			spriteBatch.Draw(_pixel, rect, null, color, angle, Vector2.Zero, SpriteEffects.None, 0);  
+		}
+
+		public static void DrawRectangle(SpriteBatch spriteBatch, Rectangle rect, Color color)
+		{
+			DrawRectangle(spriteBatch, rect, color, 1.0f);
 		}
 
 		public static void DrawRectangle(SpriteBatch spriteBatch, Rectangle rect, Color color, float thickness)

@@ -7,8 +7,8 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
-using FingaNinja.Managers;
-using FingaNinja.Screens;
+using Managers;
+using Screens;
 
 namespace FingaNinja
 {
@@ -107,6 +107,7 @@ namespace FingaNinja
         public const string FONT_04B24_PT_40 = "04b24-pt40";
         public const string FONT_04B24_PT_50 = "04b24-pt50";
         public const string FONT_04B24_PT_61 = "04b24-pt61";
+        public const string FONT_04B24_ASSETS_PATH = "Fonts/04b24.ttf";
 
         /// <summary>
         /// This is null until LoadAllFonts runs, so GetFont returns null before LoadContent.

@@ -6,16 +6,12 @@ using Android.OS;
 using System.IO;
 using Android.Graphics;
 using Android.Views;
-using Android.Locations;
 using Android.Hardware;
 using Android.App;
 using Android.Net;
 using Android.Util;
 using Java.IO;
-using Java.Text;
 using Java.Security;
-using Android.Media;
-using Java.Interop;
 using System.Linq;
 using System.Xml.Linq;
 using Microsoft.Xna.Framework;
@@ -25,7 +21,6 @@ using Microsoft.Xna.Framework.Input.Touch;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Audio;
-using Android.Hardware.Display;
 
 namespace FingaNinja
 {

@@ -5,7 +5,6 @@ using Android.OS;
 using Android.Graphics;
 using Android.Net;
 using Xamarin.Facebook;
-using Xamarin.Facebook.Widget;
 
 namespace Managers
 {

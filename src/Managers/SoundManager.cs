@@ -6,7 +6,6 @@ using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Media;
 using Microsoft.Xna.Framework.Input.Touch;
 using FingaNinja;
-using Xamarin.Facebook;
 using XNATweener;
 
 namespace Managers

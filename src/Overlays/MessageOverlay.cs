@@ -68,7 +68,7 @@ namespace Overlays
 		/// Buttonless form: any touch while visible calls closeClickDelegate instead of a button
 		/// handler.
 		/// </summary>
-		public void Init(string title, string[] lines, System.Delegate closeClickDelegate) {
+		public void Init(string title, string[] lines, System.Delegate closeClickDelegate = null) {
 			// The close delegate is stored after the full Init, because that Init does not touch
 			// it.
 			Init(title, lines, null, null, 0, null, null);

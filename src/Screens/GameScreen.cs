@@ -27,6 +27,7 @@ using Components;
 using GameObjects;
 
 using FingaNinja;
+using Managers;
 
 using Color = Microsoft.Xna.Framework.Color;
 using Point = Microsoft.Xna.Framework.Point;
@@ -494,12 +495,12 @@ namespace Screens {
             // Storage must be loaded before the Init calls, because InitTitleOverlay reads
             // SettingSound to choose the visible sound button.
             Game1.StorageManager.LoadAllDataFromLocalStorage();
-            Game1.SettingSound = Game1.StorageManager.GetStorageItem(Game1.STORAGE_SETTING_SOUND) == 1;
-            _bestBandanaLevel = Game1.StorageManager.GetStorageItem(Game1.STORAGE_BEST_BANDANA_LEVEL);
-            _bestScore = Game1.StorageManager.GetStorageItem(Game1.STORAGE_BEST_SCORE);
-            _totalScore = Game1.StorageManager.GetStorageItem(Game1.STORAGE_TOTAL_SCORE);
-            _numGames = Game1.StorageManager.GetStorageItem(Game1.STORAGE_NUM_GAMES);
-            _totalGameTimeSecs = Game1.StorageManager.GetStorageItem(Game1.STORAGE_TOTAL_GAME_TIME_SECS);
+            Game1.SettingSound = Game1.StorageManager.GetStorageItem(StorageManager.STORAGE_SOUND) == 1;
+            _bestBandanaLevel = Game1.StorageManager.GetStorageItem(StorageManager.STORAGE_BANDANA_COLOR);
+            _bestScore = Game1.StorageManager.GetStorageItem(StorageManager.STORAGE_BEST_SCORE);
+            _totalScore = Game1.StorageManager.GetStorageItem(StorageManager.STORAGE_TOTAL_SCORE);
+            _numGames = Game1.StorageManager.GetStorageItem(StorageManager.STORAGE_NUM_GAMES);
+            _totalGameTimeSecs = Game1.StorageManager.GetStorageItem(StorageManager.STORAGE_TOTAL_GAME_TIME);
 
             // Ninja
 
@@ -527,7 +528,7 @@ namespace Screens {
 
             // Debug
 
-            _txtDebug = new TextSprite(Game1.GetFont(Game1.FONT_04B24_PT32), Color.White);
+            _txtDebug = new TextSprite(Game1.GetFont(Game1.FONT_04B24_PT_32), Color.White);
             _txtDebug.Text = string.Empty;
             _txtDebug.Origin = new Vector2(0, 0);
             _txtDebug.X = 0;
@@ -556,13 +557,13 @@ namespace Screens {
         /// offset pushed out diagonally by 75% of the ninja width.
         /// </summary>
         private void InitNinja() {
-            _ninja = new Ninja(this, Game1.GetTexture(Game1.TEXTURE_NINJA_BODY), 110, 110);
+            _ninja = new Ninja(this, Game1.GetTexture(Game1.TEXTURE_GAME_NINJA_BODY), 110, 110);
 
             _bodyParts = new Sprite[4] {
-            new Sprite(Game1.GetTexture(Game1.TEXTURE_NINJA_HAND_LEFT), 60, 60),
-            new Sprite(Game1.GetTexture(Game1.TEXTURE_NINJA_HAND_RIGHT), 60, 60),
-            new Sprite(Game1.GetTexture(Game1.TEXTURE_NINJA_FOOT_LEFT), 68, 68),
-            new Sprite(Game1.GetTexture(Game1.TEXTURE_NINJA_FOOT_RIGHT), 68, 68)
+            new Sprite(Game1.GetTexture(Game1.TEXTURE_GAME_NINJA_HAND_LEFT), 60, 60),
+            new Sprite(Game1.GetTexture(Game1.TEXTURE_GAME_NINJA_HAND_RIGHT), 60, 60),
+            new Sprite(Game1.GetTexture(Game1.TEXTURE_GAME_NINJA_FOOT_LEFT), 68, 68),
+            new Sprite(Game1.GetTexture(Game1.TEXTURE_GAME_NINJA_FOOT_RIGHT), 68, 68)
         };
 
             foreach (Sprite bodyPart in _bodyParts) {
@@ -591,7 +592,7 @@ namespace Screens {
 
             // HIT POINT 
 
-            _ninjaHitPoint = new Sprite(Game1.GetTexture(Game1.TEXTURE_NINJA_HIT_POINT), 65, 65);
+            _ninjaHitPoint = new Sprite(Game1.GetTexture(Game1.TEXTURE_GAME_NINJA_HIT_POINT), 65, 65);
             _ninjaHitPoint.Origin = new Vector2(_ninjaHitPoint.Width / 2, _ninjaHitPoint.Height / 2);
             _ninjaHitPoint.Visible = false;
         }
@@ -610,21 +611,21 @@ namespace Screens {
             _smokeClouds = new SmokeCloud[6];
             for (int i = 0; i < _smokeClouds.Length; i++) {
                 // There are six clouds, and TriggerSmokeClouds fans them 60 degrees apart.
-                _smokeClouds[i] = new SmokeCloud(Game1.GetTexture(Game1.TEXTURE_ENEMY_SMOKE), 200, 180);
+                _smokeClouds[i] = new SmokeCloud(Game1.GetTexture(Game1.TEXTURE_GAME_SMOKE), 200, 180);
                 _smokeClouds[i].Visible = false;
             }
 
             _bottleSmashed = new FragmentableSprite[6];
             for (int i = 0; i < _bottleSmashed.Length; i++) {
-                _bottleSmashed[i] = new FragmentableSprite(Game1.GetTexture(Game1.TEXTURE_ENEMY_BOTTLE_SMASHED), 65, 65, 6);
+                _bottleSmashed[i] = new FragmentableSprite(Game1.GetTexture(Game1.TEXTURE_GAME_ENEMY_BOTTLE_SMASHED), 65, 65, 6);
             }
 
-            _flappyFront = new Sprite(Game1.GetTexture(Game1.TEXTURE_ENEMY_FLAPPY_FRONT), 500, 300);
+            _flappyFront = new Sprite(Game1.GetTexture(Game1.TEXTURE_GAME_ENEMY_FLAPPY_FRONT), 500, 300);
             _flappyFront.Origin = new Vector2(_flappyFront.Width / 2, _flappyFront.Height / 2);
 
             _flappyFeathers = new Feather[3];
             for (int i = 0; i < _flappyFeathers.Length; i++) {
-                _flappyFeathers[i] = new Feather(Game1.GetTexture(Game1.TEXTURE_ENEMY_FLAPPY_FEATHER), 174, 70);
+                _flappyFeathers[i] = new Feather(Game1.GetTexture(Game1.TEXTURE_GAME_ENEMY_FLAPPY_FEATHER), 174, 70);
             }
         }
 
@@ -649,22 +650,22 @@ namespace Screens {
             // it strike.
             PAUSE_ZONE_Y = (_buttonBackground.Y - 50) * Game1.DeviceScale.Y;
 
-            _getReady = new Sprite(Game1.GetTexture(Game1.TEXTURE_GET_READY), 360, 360);
+            _getReady = new Sprite(Game1.GetTexture(Game1.TEXTURE_GAME_GET_READY), 360, 360);
             _getReady.Origin = new Vector2(_getReady.Width / 2, _getReady.Height / 2);
             _getReady.X = Game1.BASE_DEVICE_CENTER_X;
             _getReady.Y = 400;
             _getReady.Visible = false;
 
-            _txtInGameScore = new TextSprite(Game1.GetFont(Game1.FONT_04B24_PT61), Game1.COLOR_TEXT_1);
+            _txtInGameScore = new TextSprite(Game1.GetFont(Game1.FONT_04B24_PT_61), Game1.COLOR_TEXT_1);
             _txtInGameScore.X = Game1.BASE_DEVICE_CENTER_X;
             _txtInGameScore.Y = 50;
             _txtInGameScore.Visible = true;
 
-            _txtInGameBestScore = new TextSprite(Game1.GetFont(Game1.FONT_04B24_PT34), Game1.COLOR_TEXT_4);
+            _txtInGameBestScore = new TextSprite(Game1.GetFont(Game1.FONT_04B24_PT_34), Game1.COLOR_TEXT_4);
             _txtInGameBestScore.Y = 10;
             _txtInGameBestScore.Visible = true;
 
-            _txtTapToPause = new TextSprite(Game1.GetFont(Game1.FONT_04B24_PT32), Game1.COLOR_TEXT_4);
+            _txtTapToPause = new TextSprite(Game1.GetFont(Game1.FONT_04B24_PT_32), Game1.COLOR_TEXT_4);
             _txtTapToPause.Text = "TAP ANYWHERE TO PAUSE";
             _txtTapToPause.Origin = new Vector2(_txtTapToPause.Width / 2, _txtTapToPause.Height / 2);
             _txtTapToPause.X = Game1.BASE_DEVICE_CENTER_X;
@@ -672,19 +673,19 @@ namespace Screens {
             _txtTapToPause.Visible = false;
 
             _liveIcons = new Sprite[3];
-            _liveIcons[0] = new Sprite(Game1.GetTexture(Game1.TEXTURE_GAME_LIVES), 200, 200);
+            _liveIcons[0] = new Sprite(Game1.GetTexture(Game1.TEXTURE_GAME_LIVES_ICON), 200, 200);
             _liveIcons[0].Scale = new Vector2(.2f, .2f);
             _liveIcons[0].Origin = new Vector2(_liveIcons[0].Width / 2, 0);
             _liveIcons[0].X = 30;
             _liveIcons[0].Y = 7;
 
-            _liveIcons[1] = new Sprite(Game1.GetTexture(Game1.TEXTURE_GAME_LIVES), 200, 200);
+            _liveIcons[1] = new Sprite(Game1.GetTexture(Game1.TEXTURE_GAME_LIVES_ICON), 200, 200);
             _liveIcons[1].Scale = new Vector2(.2f, .2f);
             _liveIcons[1].Origin = new Vector2(_liveIcons[1].Width / 2, 0);
             _liveIcons[1].X = 75;
             _liveIcons[1].Y = 7;
 
-            _liveIcons[2] = new Sprite(Game1.GetTexture(Game1.TEXTURE_GAME_LIVES), 200, 200);
+            _liveIcons[2] = new Sprite(Game1.GetTexture(Game1.TEXTURE_GAME_LIVES_ICON), 200, 200);
             _liveIcons[2].Scale = new Vector2(.2f, .2f);
             _liveIcons[2].Origin = new Vector2(_liveIcons[2].Width / 2, 0);
             _liveIcons[2].X = 120;
@@ -749,11 +750,11 @@ namespace Screens {
         /// onto the four buttons by SetState.
         /// </summary>
         private void InitHelpText() {
-            _helpText1 = new MultiLineTextSprite(Game1.GetFont(Game1.FONT_04B24_PT34), Game1.COLOR_TEXT_4, new string[] { "HIT THE CORRECT BUTTONS", "TO PUNCH AND KICK", "INCOMING PROJECTILES" });
+            _helpText1 = new MultiLineTextSprite(Game1.GetFont(Game1.FONT_04B24_PT_34), Game1.COLOR_TEXT_4, new string[] { "HIT THE CORRECT BUTTONS", "TO PUNCH AND KICK", "INCOMING PROJECTILES" });
             _helpText1.X = Game1.BASE_DEVICE_CENTER_X;
             _helpText1.Y = Game1.BASE_DEVICE_HEIGHT * 0.3f;
 
-            _helpText2 = new TextSprite(Game1.GetFont(Game1.FONT_04B24_PT34), Game1.COLOR_TEXT_1);
+            _helpText2 = new TextSprite(Game1.GetFont(Game1.FONT_04B24_PT_34), Game1.COLOR_TEXT_1);
             _helpText2.Text = "3 STRIKES AND YOU'RE OUT!";
             _helpText2.Origin = new Vector2(_helpText2.GetTextSize().X / 2, 0); // Correctly center text horizontally
             _helpText2.X = Game1.BASE_DEVICE_CENTER_X;
@@ -910,27 +911,27 @@ namespace Screens {
             _btnSoundOff.Origin = new Vector2(_btnSoundOff.Width / 2, 0);
             _btnSoundOff.Visible = !Game1.SettingSound;
 
-            _txtBestScoreLabel = new TextSprite(Game1.GetFont(Game1.FONT_04B24_PT40), Game1.COLOR_TEXT_4);
+            _txtBestScoreLabel = new TextSprite(Game1.GetFont(Game1.FONT_04B24_PT_40), Game1.COLOR_TEXT_4);
             _txtBestScoreLabel.Text = "BEST";
             _txtBestScoreLabel.Origin = new Vector2(_txtBestScoreLabel.Width / 2, 0); // Correctly center text horizontally
             _txtBestScoreLabel.X = Game1.BASE_DEVICE_WIDTH * 0.8f;
             _txtBestScoreLabel.Y = playButtonY - (_txtBestScoreLabel.GetTextSize().Y * 0.75f);
             _txtBestScoreLabel.Visible = true;
 
-            _txtBestScore = new TextSprite(Game1.GetFont(Game1.FONT_04B24_PT50), Game1.COLOR_TEXT_2);
+            _txtBestScore = new TextSprite(Game1.GetFont(Game1.FONT_04B24_PT_50), Game1.COLOR_TEXT_2);
             _txtBestScore.Text = "0";
             _txtBestScore.X = Game1.BASE_DEVICE_WIDTH * 0.8f;
             _txtBestScore.Y = _txtBestScoreLabel.Y + (_txtBestScore.GetTextSize().Y * 0.75f);
             _txtBestScore.Visible = true;
 
-            _txtStatLabel = new TextSprite(Game1.GetFont(Game1.FONT_04B24_PT40), Game1.COLOR_TEXT_4);
+            _txtStatLabel = new TextSprite(Game1.GetFont(Game1.FONT_04B24_PT_40), Game1.COLOR_TEXT_4);
             _txtStatLabel.Text = "AVG";
             _txtStatLabel.Origin = new Vector2(_txtStatLabel.Width / 2, 0); // Correctly center text horizontally
             _txtStatLabel.X = Game1.BASE_DEVICE_WIDTH * 0.2f;
             _txtStatLabel.Y = _txtBestScoreLabel.Y;
             _txtStatLabel.Visible = true;
 
-            _txtStat = new TextSprite(Game1.GetFont(Game1.FONT_04B24_PT50), Game1.COLOR_TEXT_2);
+            _txtStat = new TextSprite(Game1.GetFont(Game1.FONT_04B24_PT_50), Game1.COLOR_TEXT_2);
             _txtStat.X = Game1.BASE_DEVICE_WIDTH * 0.2f;
             _txtStat.Y = _txtBestScore.Y;
             _txtStat.Visible = true;
@@ -943,15 +944,15 @@ namespace Screens {
         private void InitResultOverlay() {
             InitBannerAd();
 
-            _resultView = Utils.GetViewFromLayout(Game.Activity, Resource.Layout.ResultOverlayLayout, RootLayout, false);
+            _resultView = Utils.GetViewFromLayout(Game.Activity, Resource.Layout.Result, RootLayout, false);
             Utils.ScaleView(_resultView);
             // The view stays invisible. It is attached only so it can be laid out and captured as
             // a bitmap for sharing.
             _resultView.Visibility = ViewStates.Invisible;
             RootLayout.AddView(_resultView);
             _resultFont = Typeface.CreateFromAsset(Game.Activity.Assets, Game1.FONT_04B24_ASSETS_PATH);
-            _scoreText = _resultView.FindViewById<TextView>(Resource.Id.ResultOverlayScoreText);
-            _levelNameImage = _resultView.FindViewById<ImageView>(Resource.Id.ResultOverlayLevelNameImage);
+            _scoreText = _resultView.FindViewById<TextView>(Resource.Id.ScoreText);
+            _levelNameImage = _resultView.FindViewById<ImageView>(Resource.Id.LevelNameImage);
 
 
             // There is one overlay per bandana level, indexed by BandanaColorIdx. There must be as
@@ -964,10 +965,10 @@ namespace Screens {
             _resultOverlays[4] = new Sprite(Game1.GetTexture(Game1.TEXTURE_GAME_OVER_NINJA_PURPLE), 540, 540);
             _resultOverlays[5] = new Sprite(Game1.GetTexture(Game1.TEXTURE_GAME_OVER_NINJA_RED), 540, 540);
 
-            _txtResultOverlayScore = new TextSprite(Game1.GetFont(Game1.FONT_04B24_PT61), Color.White);
+            _txtResultOverlayScore = new TextSprite(Game1.GetFont(Game1.FONT_04B24_PT_61), Color.White);
             _txtResultOverlayScore.Visible = false;
 
-            _resultOverlayLevelNames = new Sprite(Game1.GetTexture(Game1.TEXTURE_GAME_RESULT_LEVEL_NAMES), 250, 50);
+            _resultOverlayLevelNames = new Sprite(Game1.GetTexture(Game1.TEXTURE_RESULT_LEVEL_NAMES), 250, 50);
             _resultOverlayLevelNames.Origin = new Vector2(_resultOverlayLevelNames.Width / 2, 0);
 
             _btnResultClose = Utils.GetButton(Game1.GetTexture(Game1.TEXTURE_RESULT_BTN_CLOSE), 0, 0, 100, 100);
@@ -1350,7 +1351,7 @@ namespace Screens {
 
                     break;
                 case STATE_DYING:
-                    Game1.SoundManager.PlaySoundEffect(Game1.SoundManager.TEXTURE_SFX_HIT);
+                    Game1.SoundManager.PlaySoundEffect(SoundManager.SND_NINJA_HIT);
                     ShakeScreen(2);
                     // _enemyThatHitNinja must already be set, which the collision check does
                     // before entering this state.
@@ -1460,7 +1461,7 @@ namespace Screens {
         /// final handler starts the per-frame bob at 0.3 pixels per update.
         /// </summary>
         private void HoverTitleNinja() {
-            Game1.SoundManager.PlaySoundEffect(Game1.SoundManager.TEXTURE_SFX_WOOSH);
+            Game1.SoundManager.PlaySoundEffect(SoundManager.SND_LEVEL_UP_FLUTE);
 
             // Ninja
 
@@ -1657,9 +1658,9 @@ namespace Screens {
 
                 // Set random Fugu fish color
 
-                if (enemyType == Enemy.TYPE_FUGU) {
+                if (enemyType == Enemy.ENEMY_TYPE_FUGU) {
 
-                    Game1.SoundManager.PlaySoundEffect(Game1.SoundManager.TEXTURE_SFX_FUGU_DETECTED);
+                    Game1.SoundManager.PlaySoundEffect(SoundManager.SND_SPEECH_FUGU);
 
                     // Get a random color, but one that is not the same as the last color
                     int colorIdx = Utils.GetRandomRangeInt(0, 3);
@@ -1673,8 +1674,8 @@ namespace Screens {
                 }
 
                 // Flappies are animated
-                if (enemyType == Enemy.TYPE_FLAPPY_LEFT_TO_RIGHT || enemyType == Enemy.TYPE_FLAPPY_RIGHT_TO_LEFT) {
-                    Game1.SoundManager.PlaySoundEffect(Game1.SoundManager.TEXTURE_SFX_ENEMY_APPEARS);
+                if (enemyType == Enemy.ENEMY_TYPE_FLAPPY_RIGHT || enemyType == Enemy.ENEMY_TYPE_FLAPPY_LEFT) {
+                    Game1.SoundManager.PlaySoundEffect(SoundManager.SND_SPEECH_BIRDY);
                     _enemyToTrigger.GetCurrentSprite().Animate(0, 2, 0.4f, 0, 1);
                 }
             }
@@ -1695,7 +1696,7 @@ namespace Screens {
 
             if (_forceFugu && Utils.GetRandomRangeInt(0, 3) == 0) {
                 _forceFugu = false;
-                return Enemy.TYPE_FUGU;
+                return Enemy.ENEMY_TYPE_FUGU;
             }
 
             // Trigger flappy
@@ -1704,7 +1705,7 @@ namespace Screens {
                 _triggerFlappy = false;
                 // Corners 0 and 2 are on the left edge, so the flappy there flies right to left
                 // toward centre, and the reverse on the right.
-                return (triggerPosIdx == 0 || triggerPosIdx == 2) ? Enemy.TYPE_FLAPPY_RIGHT_TO_LEFT : Enemy.TYPE_FLAPPY_LEFT_TO_RIGHT;
+                return (triggerPosIdx == 0 || triggerPosIdx == 2) ? Enemy.ENEMY_TYPE_FLAPPY_LEFT : Enemy.ENEMY_TYPE_FLAPPY_RIGHT;
             }
 
             int randEnemyType = Utils.GetRandomRangeInt(0, 99);
@@ -1720,16 +1721,16 @@ namespace Screens {
                 // the last bomb. If it is blocked, the roll falls through to the bands below.
                 if (randEnemyType < 10 && _nextBombAllowed < CurrMillis) {
                     _nextBombAllowed = CurrMillis + 4000;
-                    return Enemy.TYPE_BOMB;
+                    return Enemy.ENEMY_TYPE_BOMB;
                 }
 
                 if (randEnemyType <= 30) {
-                    // This picks a type in the inclusive range from TYPE_SICKLE to TYPE_INDIRECT,
+                    // This picks a type in the inclusive range from ENEMY_TYPE_KNIFE to ENEMY_TYPE_FORK,
                     // so these constants must stay contiguous.
-                    return Utils.GetRandomRangeInt((int)Enemy.TYPE_SICKLE, (int)Enemy.TYPE_INDIRECT);
+                    return Utils.GetRandomRangeInt((int)Enemy.ENEMY_TYPE_KNIFE, (int)Enemy.ENEMY_TYPE_FORK);
 
                 } else if (randEnemyType <= 40) {
-                    return Enemy.TYPE_BOW;
+                    return Enemy.ENEMY_TYPE_BOTTLE;
 
                 } else {
                     return Utils.GetRandomRangeInt(0, 2);
@@ -1740,14 +1741,14 @@ namespace Screens {
                 // 25%.
                 if (randEnemyType <= 15 && _nextBombAllowed < CurrMillis) {
                     _nextBombAllowed = CurrMillis + 4000;
-                    return Enemy.TYPE_BOMB;
+                    return Enemy.ENEMY_TYPE_BOMB;
                 }
 
                 if (randEnemyType <= 40) {
-                    return Utils.GetRandomRangeInt((int)Enemy.TYPE_SICKLE, (int)Enemy.TYPE_INDIRECT);
+                    return Utils.GetRandomRangeInt((int)Enemy.ENEMY_TYPE_KNIFE, (int)Enemy.ENEMY_TYPE_FORK);
 
                 } else if (randEnemyType <= 65) {
-                    return Enemy.TYPE_BOW;
+                    return Enemy.ENEMY_TYPE_BOTTLE;
 
                 } else {
                     return Utils.GetRandomRangeInt(0, 2);
@@ -1773,13 +1774,13 @@ namespace Screens {
                         ShowHitText_Damage(_enemyThatHitNinja.GetPosition());
 
                         if (_numLives > 0) {
-                            Game1.SoundManager.PlaySoundEffect(Game1.SoundManager.TEXTURE_SFX_HIT);
+                            Game1.SoundManager.PlaySoundEffect(SoundManager.SND_NINJA_HIT);
                             ShakeScreen(1);
                             TriggerHitPoint(_enemyThatHitNinja.X, _enemyThatHitNinja.Y);
                             enemy.Deactivate();
 
                             // Flash yellow or red temporarily
-                            _ninja.EyesHit(Ninja.EYE_TYPE_NORMAL);
+                            _ninja.EyesHit(Ninja.EYE_FRAME_NORMAL);
 
                             // This replaces any pending _tweenPause. The clone is hidden 1.5 s
                             // after the hit.
@@ -1811,13 +1812,13 @@ namespace Screens {
                                     Vector2 hitPosition = enemy.GetCurrentSprite().GetPosition();
                                     Color color = Color.Yellow;
 
-                                    if (enemyType == Enemy.TYPE_BOMB) {
+                                    if (enemyType == Enemy.ENEMY_TYPE_BOMB) {
 
                                         ShakeScreen(1);
                                         color = Color.Red;
                                         TriggerSmokeClouds(enemy.GetCurrentSpritePosition());
 
-                                    } else if (enemyType == Enemy.TYPE_FUGU) {
+                                    } else if (enemyType == Enemy.ENEMY_TYPE_FUGU) {
 
                                         // The enemy's sprite frame is the colour index set in
                                         // TriggerEnemy, so it selects matching splat and text
@@ -1829,14 +1830,14 @@ namespace Screens {
                                         }
                                         color = FUGU_HIT_TEXT_COLORS[colorIdx];
 
-                                    } else if (enemyType == Enemy.TYPE_BOW) {
+                                    } else if (enemyType == Enemy.ENEMY_TYPE_BOTTLE) {
 
                                         FragmentableSprite shard = GetNextAvailableBottleSmashed();
                                         if (shard != null) {
                                             shard.Activate(hitPosition.X, hitPosition.Y, enemy.GetCurrentSprite().Rotation, 1.5f, 2.5f);
                                         }
 
-                                    } else if (enemyType == Enemy.TYPE_FLAPPY_LEFT_TO_RIGHT || enemyType == Enemy.TYPE_FLAPPY_RIGHT_TO_LEFT) {
+                                    } else if (enemyType == Enemy.ENEMY_TYPE_FLAPPY_RIGHT || enemyType == Enemy.ENEMY_TYPE_FLAPPY_LEFT) {
                                         TriggerFlappySplat(hitPosition.X, hitPosition.Y);
                                     }
 
@@ -1867,7 +1868,7 @@ namespace Screens {
             _flappyFront.TweenScale = new Vector2Tweener(_flappyFront.Scale, new Vector2(1, 1), .7f, Quartic.EaseIn);
             _flappyFront.TweenScale.Ended += () => {
                 _flappyFront.TweenScale = null;
-                Game1.SoundManager.PlaySoundEffect(Game1.SoundManager.TEXTURE_SFX_SPLAT_FLAPPY);
+                Game1.SoundManager.PlaySoundEffect(SoundManager.SND_HIT_FLAPPY);
                 ShakeScreen(2);
                 TriggerFlappyFeathers(_flappyFront.GetPosition());
                 _flappyFront.TweenPosition = new Vector2Tweener(_flappyFront.GetPosition(), new Vector2(Game1.BASE_DEVICE_CENTER_X, Game1.BASE_DEVICE_HEIGHT), 2, Quartic.EaseIn);
@@ -1940,9 +1941,9 @@ namespace Screens {
             if (hitText != null) {
 
                 int hitTextType = 0;
-                if (enemyType == Enemy.TYPE_BOMB) {
+                if (enemyType == Enemy.ENEMY_TYPE_BOMB) {
                     hitTextType = 1;
-                } else if (enemyType == Enemy.TYPE_FUGU) {
+                } else if (enemyType == Enemy.ENEMY_TYPE_FUGU) {
                     hitTextType = 2;
                 }
 
@@ -2600,7 +2601,7 @@ namespace Screens {
         /// 1.8x and shrinks. It stops counting as a strike only when the return ends.
         /// </summary>
         private void TriggerBodyPart(Sprite bodyPart, Vector2 homePos, Vector2 attackPos, int bodyPartIdx) {
-            Game1.SoundManager.PlaySoundEffect(Utils.GetRandomRangeInt(Game1.SoundManager.TEXTURE_SFX_PUNCH_A, Game1.SoundManager.TEXTURE_SFX_KICK));
+            Game1.SoundManager.PlaySoundEffect(Utils.GetRandomRangeInt(SoundManager.SND_YELL_1, SoundManager.SND_YELL_4));
 
             _ninja.AnimateOnBodyPartTrigger(bodyPartIdx);
 
@@ -2688,13 +2689,13 @@ namespace Screens {
                     Game1.SettingSound = false;
                     // The sound setting is saved at once, so it survives even if the app closes on
                     // the title screen.
-                    Game1.StorageManager.SetStorageItem(Game1.STORAGE_SETTING_SOUND, 0);
+                    Game1.StorageManager.SetStorageItem(StorageManager.STORAGE_SOUND, 0);
                 } else if (_btnSoundOff.IsClicked()) {
                     _btnSoundOff.Reset();
                     _btnSoundOn.Visible = true;
                     _btnSoundOff.Visible = false;
                     Game1.SettingSound = true;
-                    Game1.StorageManager.SetStorageItem(Game1.STORAGE_SETTING_SOUND, 1);
+                    Game1.StorageManager.SetStorageItem(StorageManager.STORAGE_SOUND, 1);
                 }
             } else if (_state == STATE_SHOW_HELP_TEXT) {
                 if (_btnPlayFromHelp.IsClicked()) {
@@ -2795,22 +2796,22 @@ namespace Screens {
         /// and totals always add.
         /// </summary>
         private void UpdateStats() {
-            if (_bestBandanaLevel > Game1.StorageManager.GetStorageItem(Game1.STORAGE_BEST_BANDANA_LEVEL)) {
-                Game1.StorageManager.SetStorageItem(Game1.STORAGE_BEST_BANDANA_LEVEL, _bestBandanaLevel);
+            if (_bestBandanaLevel > Game1.StorageManager.GetStorageItem(StorageManager.STORAGE_BANDANA_COLOR)) {
+                Game1.StorageManager.SetStorageItem(StorageManager.STORAGE_BANDANA_COLOR, _bestBandanaLevel);
             }
 
             if (_score > _bestScore) {
                 _bestScore = _score;
-                Game1.StorageManager.SetStorageItem(Game1.STORAGE_BEST_SCORE, _bestScore);
+                Game1.StorageManager.SetStorageItem(StorageManager.STORAGE_BEST_SCORE, _bestScore);
             }
 
             _totalScore += _score;
-            Game1.StorageManager.SetStorageItem(Game1.STORAGE_TOTAL_SCORE, _totalScore);
+            Game1.StorageManager.SetStorageItem(StorageManager.STORAGE_TOTAL_SCORE, _totalScore);
             _numGames++;
-            Game1.StorageManager.SetStorageItem(Game1.STORAGE_NUM_GAMES, _numGames);
+            Game1.StorageManager.SetStorageItem(StorageManager.STORAGE_NUM_GAMES, _numGames);
             // Whole seconds are rounded down, so 61999 ms adds 61.
             _totalGameTimeSecs += (int)Math.Floor(_gameDurationMillis / (float)1000f);
-            Game1.StorageManager.SetStorageItem(Game1.STORAGE_TOTAL_GAME_TIME_SECS, _totalGameTimeSecs);
+            Game1.StorageManager.SetStorageItem(StorageManager.STORAGE_TOTAL_GAME_TIME, _totalGameTimeSecs);
         }
 
         public void ShakeScreen(int shakeType) {
