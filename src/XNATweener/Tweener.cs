@@ -72,11 +72,7 @@ namespace XNATweener
             Playing = true;
         }
 
-        public void Restart()
-        {
-            elapsed = 0;
-            Playing = true;
-        }
+        public void Restart() { Reset(); }
 
         public void Reverse()
         {
