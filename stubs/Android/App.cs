@@ -88,12 +88,12 @@ namespace Android.Content
 		public const string ExtraText = "android.intent.extra.TEXT";
 		public const string ExtraStream = "android.intent.extra.STREAM";
 
-		public string Action { get; }
-		public Android.Net.Uri Data { get; private set; }
-		public string Type { get; private set; }
-		public string PackageName { get; private set; }
-		public string ClassName { get; private set; }
-		public IDictionary<string, object> Extras { get; } = new SortedDictionary<string, object>();
+		internal string Action { get; }
+		internal Android.Net.Uri Data { get; private set; }
+		internal string Type { get; private set; }
+		internal string PackageName { get; private set; }
+		internal string ClassName { get; private set; }
+		internal IDictionary<string, object> Extras { get; } = new SortedDictionary<string, object>();
 
 		public Intent(string action) { Action = action; }
 
@@ -155,8 +155,7 @@ namespace Android.Content.PM
 
 	public class Signature
 	{
-		byte[] _bytes;
-		public byte[] ToByteArray() => _bytes;
+		public byte[] ToByteArray() => new byte[0];
 	}
 
 	public class ResolveInfo

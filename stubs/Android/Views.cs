@@ -40,12 +40,13 @@ namespace Android.Views
 		public ViewStates Visibility { get; set; }
 		public StatusBarVisibility SystemUiVisibility { get; set; }
 		public ViewGroup.LayoutParams LayoutParameters { get; set; }
-		public Drawable Background { get; private set; }
-		public int BackgroundResource { get; private set; }
+		int _backgroundResource;
+
+		public Drawable Background { get; }
 		public int Width => LayoutParameters?.Width ?? 0;
 		public int Height => LayoutParameters?.Height ?? 0;
 
-		public void SetBackgroundResource(int resId) { BackgroundResource = resId; }
+		public void SetBackgroundResource(int resId) { _backgroundResource = resId; }
 
 		public virtual void Draw(Canvas canvas) { }
 
@@ -145,10 +146,10 @@ namespace Android.Widget
 	{
 		public RelativeLayout(Context context) : base(context) { }
 
-		public GravityFlags Gravity { get; private set; }
+		GravityFlags _gravity;
 
-		public void SetHorizontalGravity(GravityFlags gravity) { Gravity |= gravity; }
-		public void SetVerticalGravity(GravityFlags gravity) { Gravity |= gravity; }
+		public void SetHorizontalGravity(GravityFlags gravity) { _gravity |= gravity; }
+		public void SetVerticalGravity(GravityFlags gravity) { _gravity |= gravity; }
 	}
 
 	public class TextView : View
@@ -156,19 +157,20 @@ namespace Android.Widget
 		public TextView(Context context) : base(context) { }
 
 		public string Text { get; set; }
-		public Typeface Typeface { get; set; }
-		public Color TextColor { get; private set; }
+		Color _textColor;
 
-		public void SetTextColor(Color color) { TextColor = color; }
+		public Typeface Typeface { get; set; }
+
+		public void SetTextColor(Color color) { _textColor = color; }
 	}
 
 	public class ImageView : View
 	{
 		public ImageView(Context context) : base(context) { }
 
-		public int ImageResource { get; private set; }
+		int _imageResource;
 
-		public void SetImageResource(int resId) { ImageResource = resId; }
+		public void SetImageResource(int resId) { _imageResource = resId; }
 	}
 }
 
@@ -217,8 +219,6 @@ namespace Android.Graphics
 		public static Bitmap CreateBitmap(int width, int height, Config config) => new Bitmap(width, height);
 
 		public void SetPixel(int x, int y, Color color) { _pixels[y * Width + x] = color; }
-
-		public Color GetPixel(int x, int y) => _pixels[y * Width + x];
 
 		public bool Compress(CompressFormat format, int quality, Stream stream)
 		{
