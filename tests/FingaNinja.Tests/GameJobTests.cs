@@ -126,13 +126,16 @@ namespace FingaNinja.Tests
 		public void ATapAboveTheButtonsPausesAndATapResumesTheSameState()
 		{
 			using var game = new GameHarness();
-			game.PlayFirstGame();
+			game.PlayFirstGame("0*", "EOL");
 			game.Tap(240, 200);
 			Assert.Equal(GameHarness.StatePaused, game.State);
 			Assert.True(game.Field<MessageOverlay>("_messageOverlay").Visible);
-			Sprite ninja = game.Field<Ninja>("_ninja");
+			// The board stands still while paused.
+			Enemy enemy = game.Field<Enemy[]>("_enemies").Single(e => e.IsActive());
+			var position = enemy.GetCurrentSpritePosition();
 			game.Frames(30);
 			Assert.Equal(GameHarness.StatePaused, game.State);
+			Assert.Equal(position, enemy.GetCurrentSpritePosition());
 			game.Tap(240, 200);
 			Assert.Equal(GameHarness.StatePlaying, game.State);
 			Assert.False(game.Field<MessageOverlay>("_messageOverlay").Visible);
