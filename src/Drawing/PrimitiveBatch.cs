@@ -1,4 +1,3 @@
-using System;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 
@@ -21,13 +20,9 @@ namespace Drawing
 		private PrimitiveType _primitiveType;
 		private int _verticesPerPrimitive;
 		private int _numVertices;
-		private bool _hasBegun;
 
 		public PrimitiveBatch(GraphicsDevice graphicsDevice)
 		{
-			if (graphicsDevice == null)
-				throw new ArgumentNullException("graphicsDevice");
-
 			this._device = graphicsDevice;
 			this._effect = new BasicEffect(graphicsDevice);
 			this._effect.VertexColorEnabled = true;
@@ -38,25 +33,16 @@ namespace Drawing
 		/// </summary>
 		public void Begin(PrimitiveType primitiveType)
 		{
-			if (this._hasBegun)
-				throw new InvalidOperationException("End must be called before Begin can be called again.");
-			if (primitiveType != PrimitiveType.TriangleList && primitiveType != PrimitiveType.LineList)
-				throw new ArgumentException("Only TriangleList and LineList are supported.", "primitiveType");
-
 			// maps pixels to clip space for the current viewport, flipping y so it points down
 			Viewport viewport = this._device.Viewport;
 			this._effect.Projection = Matrix.CreateOrthographicOffCenter(0, viewport.Width, viewport.Height, 0, 0, 1);
 
 			this._primitiveType = primitiveType;
 			this._verticesPerPrimitive = primitiveType == PrimitiveType.LineList ? 2 : 3;
-			this._hasBegun = true;
 		}
 
 		public void AddVertex(Vector2 position, Color color)
 		{
-			if (!this._hasBegun)
-				throw new InvalidOperationException("Begin must be called before AddVertex can be called.");
-
 			this._vertices[this._numVertices++] = new VertexPositionColor(new Vector3(position, 0), color);
 			if (this._numVertices == BUFFER_SIZE)
 				Flush();
@@ -64,11 +50,7 @@ namespace Drawing
 
 		public void End()
 		{
-			if (!this._hasBegun)
-				throw new InvalidOperationException("Begin must be called before End can be called.");
-
 			Flush();
-			this._hasBegun = false;
 		}
 
 		private void Flush()
