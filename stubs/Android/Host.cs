@@ -22,15 +22,16 @@ namespace Android.Runtime
 
 		internal static string AppPath(params string[] parts) => Path.Combine(new[] { AppContext.BaseDirectory }.Concat(parts).ToArray());
 
-		static XElement Manifest => XElement.Load(AppPath("Properties", "AndroidManifest.xml"));
-		internal static string PackageName => (string)Manifest.Attribute("package");
-		internal static string VersionName => (string)Manifest.Attribute(AndroidNs + "versionName");
-		internal static int VersionCode => (int)Manifest.Attribute(AndroidNs + "versionCode");
+		static readonly Lazy<XElement> Manifest = new Lazy<XElement>(() => XElement.Load(AppPath("Properties", "AndroidManifest.xml")));
+		internal static string PackageName => (string)Manifest.Value.Attribute("package");
+		internal static string VersionName => (string)Manifest.Value.Attribute(AndroidNs + "versionName");
+		internal static int VersionCode => (int)Manifest.Value.Attribute(AndroidNs + "versionCode");
 
 		/// <summary>
-		/// The app's generated Resource class, found among the loaded assemblies.
+		/// The app's generated Resource class, found once among the loaded assemblies.
 		/// </summary>
-		static Type ResourceTable => AppDomain.CurrentDomain.GetAssemblies()
+		static Type _resourceTable;
+		static Type ResourceTable => _resourceTable ??= AppDomain.CurrentDomain.GetAssemblies()
 			.Where(a => a != typeof(Host).Assembly)
 			.SelectMany(a => { try { return a.GetTypes(); } catch (ReflectionTypeLoadException e) { return e.Types.Where(t => t != null); } })
 			.First(t => t.Name == "Resource" && t.GetNestedType("Layout") != null);
