@@ -40,7 +40,7 @@ namespace Drawing
 
 			// Scale.X uses the absolute value of this, so the sprite narrows to zero and widens
 			// again, looking like a turn.
-			scaleXSpin								-= SPIN_SPEED;
+			scaleXSpin								= MathHelper.Clamp(scaleXSpin - SPIN_SPEED, -1, 1);
 
 			if (scaleXSpin < 0) {
 				Scale.X								= scaleXSpin * -1;
@@ -50,7 +50,7 @@ namespace Drawing
 			}
 
 			// make sure we can only scale between 1 and -1
-			if (scaleXSpin < -1 || scaleXSpin > 1) {
+			if (scaleXSpin <= -1 || scaleXSpin >= 1) {
 				SPIN_SPEED							*= -1;
 			}
 		}

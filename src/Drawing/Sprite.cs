@@ -199,7 +199,7 @@ namespace Drawing
 																		  XNATweener.Linear.EaseNone);
 
 				_tweenDelay.Ended										+= new EndHandler(() => {
-																			_tweenAnimate				= null;
+																			_tweenDelay					= null;
 																			GotoFrame(startFrame);
 																		});
 			}
@@ -292,17 +292,18 @@ namespace Drawing
 
 		public void Pulse(float scaleUpMult, float scaleUpDuration, float scaleDownDuration)
 		{
-			// The step and durations are fixed here, not taken from the parameters, and it scales
-			// back to 1 rather than the starting scale.
-			TweenScale												= new XNATweener.Vector2Tweener(Scale, new Vector2(Scale.X * 1.07f, Scale.Y * 1.07f), 0.8f, 
+			// Scales up by scaleUpMult, then back down to the starting scale.
+			Vector2 startScale										= Scale;
+			TweenScale												= new XNATweener.Vector2Tweener(Scale, new Vector2(Scale.X * scaleUpMult, Scale.Y * scaleUpMult), scaleUpDuration, 
 																	  XNATweener.Linear.EaseNone);
 			
 			TweenScale.Ended										+= new EndHandler(() => {
-																		TweenScale						= new XNATweener.Vector2Tweener(Scale, new Vector2(1.0f, 1.0f), 0.5f, 
+																		TweenScale						= new XNATweener.Vector2Tweener(Scale, startScale, scaleDownDuration, 
 																	  										XNATweener.Linear.EaseNone);
 
 																		TweenScale.Ended				+= new EndHandler(() => {
 																											TweenScale	= null;
+																											Scale		= startScale;
 																											// Starts again from inside the last Ended handler,
 																											// so the pulse repeats until the tween is replaced
 																											// or cleared.

@@ -325,9 +325,10 @@ public static class Utils
 	    double d3 = Math.Abs(((x3 - x4) * dy - (y3 - y4) * dx));
 	
 	    // The curve is flat enough when the control points' combined distance from the chord is
-	    // under half the chord length; squaring both sides avoids a square root. Only the split
+	    // under half the chord length; squaring both sides avoids a square root. With no chord
+	    // (start and end coincide) it is flat only when all four points coincide. Only the split
 	    // midpoint is added, so the end points come from the caller.
-	    if((d2 + d3)*(d2 + d3) < 0.25 * (dx*dx + dy*dy)) {
+	    if((d2 + d3)*(d2 + d3) < 0.25 * (dx*dx + dy*dy) || (x1 == x2 && y1 == y2 && x3 == x4 && y3 == y4 && x1 == x4 && y1 == y4)) {
             bezierPoints.Add(new Vector2((float) x1234, (float) y1234));
             return;
 	    }
@@ -437,7 +438,7 @@ public static class Utils
 		DateTime now = new DateTime(System.DateTime.Now.Ticks);
 		// The file name has one-second resolution, so lines within the same second are appended to
 		// one file.
-		using(StreamWriter logWriter = new StreamWriter(System.IO.Path.Combine(dir.AbsolutePath, now.ToString("dd-MM-yy_H:mm:ss") + ".txt"), true))
+		using(StreamWriter logWriter = new StreamWriter(System.IO.Path.Combine(dir.AbsolutePath, now.ToString("dd-MM-yy_H-mm-ss") + ".txt"), true))
 		{
 		    logWriter.WriteLine(txt);
 		}
@@ -533,9 +534,9 @@ public static class Utils
 		
 		
 		fileName = System.IO.Path.Combine(storageDir, fileName);
-		FileStream fs = System.IO.File.Create(fileName);
-		fs.Write(bmpData, 0, bmpData.Length);
-		fs.Close();
+		using(FileStream fs = System.IO.File.Create(fileName)) {
+			fs.Write(bmpData, 0, bmpData.Length);
+		}
 		
 		return fileName;
 	}

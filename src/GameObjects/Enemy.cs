@@ -75,17 +75,17 @@ namespace GameObjects
             // Must run before InitRotationSpeed, which reads _currEnemyType and _currSprite set
             // here.
             InitEnemy(enemyType, x, y, 0);
-            InitRotationSpeed(triggerPosIdx);
 
             // if flappy, increase speed
             if (enemyType == ENEMY_TYPE_FLAPPY_LEFT || enemyType == ENEMY_TYPE_FLAPPY_RIGHT)
             {
-                speed *= 1.5f; // 1.5x faster
+                speed /= 1.5f; // 1.5x faster
             }
 
-            // _speed is the tween duration passed to Vector2Tweener, so the 1.5x above makes
-            // flappy enemies take longer, not move faster.
+            // _speed is the tween duration passed to Vector2Tweener, so dividing it above makes
+            // flappy enemies move faster. InitRotationSpeed reads it for the blade turn.
             _speed = speed;
+            InitRotationSpeed(triggerPosIdx);
             _currSprite.TweenPosition = new XNATweener.Vector2Tweener(_currSprite.GetPosition(), dest, _speed, XNATweener.Linear.EaseNone);
         }
 
@@ -147,9 +147,7 @@ namespace GameObjects
                             break;
                     }
 
-                    // _speed still holds the previous activation's value here, because Activate
-                    // assigns it only after this call; the first knife or fork after construction
-                    // gets a duration of zero.
+                    // The blade turns over 60% of this activation's flight time.
                     _currSprite.TweenRotation = new XNATweener.Tweener(_currSprite.Rotation, _currSprite.Rotation + Utils.DegreesToRadians(rotationAmt), _speed * 0.6f, XNATweener.Sinusoidal.EaseIn);
 
                     break;
@@ -317,10 +315,9 @@ namespace GameObjects
             {
                 _rotationNew = _currSprite.Rotation + _rotationSpeed;
 
-                // The wrap compares radians against 360, so in practice it never triggers and the
-                // angle just keeps growing.
-                if (_rotationSpeed > 0 && _rotationNew > 360) _rotationNew -= 360;
-                else if (_rotationSpeed < 0 && _rotationNew < 0) _rotationNew += 360;
+                // Keep the angle within one turn of radians.
+                if (_rotationSpeed > 0 && _rotationNew > MathHelper.TwoPi) _rotationNew -= MathHelper.TwoPi;
+                else if (_rotationSpeed < 0 && _rotationNew < 0) _rotationNew += MathHelper.TwoPi;
 
                 _currSprite.Rotation = _rotationNew;
             }

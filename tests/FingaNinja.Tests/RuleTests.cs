@@ -108,6 +108,12 @@ namespace FingaNinja.Tests
 			Assert.Equal(10f, Utils.AdjustAngleButKeepWithinBounds_Degrees(350, 20));
 			var picks = Enumerable.Range(0, 500).Select(_ => Utils.GetRandomRangeInt(0, 3)).ToHashSet();
 			Assert.Equal(new[] { 0, 1, 2, 3 }, picks.OrderBy(p => p));
+			// Curves that end where they start: a point stays one point, a loop is still traced.
+			Assert.All(Utils.bezier(5, 5, 5, 5, 5, 5, 5, 5), p => Assert.Equal(new Vector2(5, 5), p));
+			var loop = Utils.bezier(0, 0, 100, 0, 100, 100, 0, 0);
+			Assert.True(loop.Count > 3);
+			Assert.Equal(Vector2.Zero, loop.Last());
+			Assert.InRange(loop.Max(p => p.X), 70f, 75f);
 		}
 
 		[Fact]
@@ -142,6 +148,31 @@ namespace FingaNinja.Tests
 			Assert.Equal(4 - 4 * 0.0625f, bounce.Position.X, 3);
 			Assert.Equal(8 - 8 * 0.0625f, bounce.Position.Y, 3);
 			Assert.True(bounce.Playing);
+		}
+
+		[Fact]
+		public void KnivesTurnOverTheirFlightAndPulsesKeepTheirArguments()
+		{
+			using var game = new GameHarness();
+			var frame = new GameTime(TimeSpan.Zero, TimeSpan.FromSeconds(1 / 64.0));
+			// The pool's first knife, as TriggerEnemy throws it from corner 0 with a 1 s flight.
+			var knife = game.Field<GameObjects.Enemy[]>("_enemies")[0];
+			knife.Activate(GameObjects.Enemy.ENEMY_TYPE_KNIFE, 0, 0, new Vector2(240, 400), 0, 1f);
+			float start = knife.GetCurrentSprite().Rotation;
+			for (int i = 0; i < 20; i++) knife.Update(frame);
+			Assert.InRange(knife.GetCurrentSprite().Rotation, start + 0.1f, start + MathHelper.Pi - 0.1f);
+			for (int i = 0; i < 30; i++) knife.Update(frame);
+			Assert.Equal(start + MathHelper.Pi, knife.GetCurrentSprite().Rotation, 4);
+
+			var sprite = new Drawing.Sprite(Game1.GetTexture("game-enemy-knife"), 100, 100) { Scale = new Vector2(0.5f, 0.5f) };
+			sprite.Pulse(2f, 0.5f, 0.25f);
+			for (int i = 0; i < 32; i++) sprite.Update(frame);
+			Assert.InRange(sprite.Scale.X, 0.95f, 1f);
+			for (int i = 0; i < 16; i++) sprite.Update(frame);
+			Assert.Equal(new Vector2(0.5f, 0.5f), sprite.Scale);
+			// The second pulse starts from the same scale, so nothing drifts.
+			for (int i = 0; i < 48; i++) sprite.Update(frame);
+			Assert.Equal(new Vector2(0.5f, 0.5f), sprite.Scale);
 		}
 	}
 }

@@ -390,7 +390,7 @@ namespace Effects.Particles
 					// reset this so we can determine next time when to emit
 					this._millisSinceLastEmission = 0;
 
-					for (int i = 0; i < numParticlesToActuallyEmit; i++)
+					for (int i = 0; i < numParticlesToActuallyEmit && this._numParticlesEmitted < this._numParticlesToEmit; i++)
 						this.EmitParticle();
 				}
 			}
