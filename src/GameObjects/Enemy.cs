@@ -4,6 +4,7 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 
 using FingaNinja;
+using Managers;
 
 namespace GameObjects
 {
@@ -214,29 +215,29 @@ namespace GameObjects
                     // sound, all others another.
                     if (bodyPartHitWith == 0 || bodyPartHitWith == 1)
                     {
-                        Game1.SoundManager.PlaySoundEffect(8);
+                        Game1.SoundManager.PlaySoundEffect(SoundManager.SND_HIT_PUNCH);
                     }
                     else
                     {
-                        Game1.SoundManager.PlaySoundEffect(6);
+                        Game1.SoundManager.PlaySoundEffect(SoundManager.SND_HIT_KICK);
                     }
                     break;
                 case ENEMY_TYPE_KNIFE:
                 case ENEMY_TYPE_FORK:
-                    Game1.SoundManager.PlaySoundEffect(7);
+                    Game1.SoundManager.PlaySoundEffect(SoundManager.SND_HIT_KNIFE);
                     break;
                 case ENEMY_TYPE_BOTTLE:
-                    Game1.SoundManager.PlaySoundEffect(9);
+                    Game1.SoundManager.PlaySoundEffect(SoundManager.SND_HIT_SMASH);
                     break;
                 case ENEMY_TYPE_BOMB:
-                    Game1.SoundManager.PlaySoundEffect(3);
+                    Game1.SoundManager.PlaySoundEffect(SoundManager.SND_HIT_BOMB);
                     break;
                 case ENEMY_TYPE_FUGU:
-                    Game1.SoundManager.PlaySoundEffect(5);
+                    Game1.SoundManager.PlaySoundEffect(SoundManager.SND_HIT_FUGU);
                     break;
                 case ENEMY_TYPE_FLAPPY_LEFT:
                 case ENEMY_TYPE_FLAPPY_RIGHT:
-                    Game1.SoundManager.PlaySoundEffect(4);
+                    Game1.SoundManager.PlaySoundEffect(SoundManager.SND_HIT_FLAPPY);
                     break;
             }
 

@@ -7,6 +7,7 @@ using FingaNinja;
 using Drawing;
 using Screens;
 using Components;
+using Managers;
 
 namespace GameObjects
 {
@@ -191,7 +192,7 @@ namespace GameObjects
 
 		public void ActivateGetReadyEntry()
 		{
-			Game1.SoundManager.PlaySoundEffect(14);
+			Game1.SoundManager.PlaySoundEffect(SoundManager.SND_OOH);
 
 			// The entry rises to 60 above the fighting height and then settles back down onto
 			// FIGHTING_Y, and the screen is told only after the second step ends.
@@ -221,7 +222,7 @@ namespace GameObjects
 
 		public void ActivateLevelUp()
 		{
-			Game1.SoundManager.PlaySoundEffect(14);
+			Game1.SoundManager.PlaySoundEffect(SoundManager.SND_OOH);
 
 			ResetLevelUpElements(true);
 			_levelUpSwordActive = true;
@@ -265,7 +266,7 @@ namespace GameObjects
 
 		public void ActivateSwordSwipe()
 		{
-			Game1.SoundManager.PlaySoundEffect(11);
+			Game1.SoundManager.PlaySoundEffect(SoundManager.SND_LEVEL_UP_MANGA);
 
 			float dur = 0.6f;
 			foreach (Sprite s in _levelUpSwords)
@@ -331,9 +332,9 @@ namespace GameObjects
 
 		private void ActivateLevelUpBadge()
 		{
-			// The sound index rises with the bandana index, so each level up plays its own sound
-			// starting at effect 15.
-			Game1.SoundManager.PlaySoundEffect(15 + BandanaColorIdx);
+			// The sound index rises with the bandana index, so each level up plays its own belt
+			// speech, starting at the lightning belt.
+			Game1.SoundManager.PlaySoundEffect(SoundManager.SND_SPEECH_BELT_LIGHTNING + BandanaColorIdx);
 
 			_levelUpBadge.X = Game1.BASE_DEVICE_CENTER_X;
 			_levelUpBadge.Y = _bodyBasePosition.Y;
@@ -372,7 +373,7 @@ namespace GameObjects
 
 		public void ActivateGameOverFall()
 		{
-			Game1.SoundManager.PlaySoundEffect(12, 250L);
+			Game1.SoundManager.PlaySoundEffect(SoundManager.SND_NINJA_DEAD, 250L);
 
 			EyesHit(EYE_FRAME_DEAD);
 			// Ends at the same off-screen Y that Reset uses, below the bottom edge by one sprite

@@ -1210,7 +1210,7 @@ namespace Screens {
         private void SetState(int newState) {
             switch (newState) {
                 case STATE_TITLE:
-                    Game1.SoundManager.PlaySoundEffect(21);
+                    Game1.SoundManager.PlaySoundEffect(SoundManager.SND_SPEECH_FINGA_NINJA);
                     SetTitleObjectsToBandanaColor();
                     _titleDoorLeft.X = 0;
                     _titleDoorRight.X = Game1.BASE_DEVICE_WIDTH;
@@ -1291,7 +1291,7 @@ namespace Screens {
 
                     break;
                 case STATE_GET_READY:
-                    Game1.SoundManager.PlaySoundEffect(2);
+                    Game1.SoundManager.PlaySoundEffect(SoundManager.SND_GONG);
                     // This is a custom 2.5-second shake, longer than any preset.
                     ShakeScreen(2500, 14, 12);
                     foreach (Sprite helpArrow in _helpArrows) {
@@ -1413,7 +1413,7 @@ namespace Screens {
         /// screen, all over 2.2 s. The right shadow's fade starts the hover.
         /// </summary>
         private void TitleOpenDoors() {
-            Game1.SoundManager.PlaySoundEffect(2);
+            Game1.SoundManager.PlaySoundEffect(SoundManager.SND_GONG);
 
             // Ninjas
 
