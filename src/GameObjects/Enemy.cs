@@ -5,6 +5,7 @@ using Microsoft.Xna.Framework.Graphics;
 
 using FingaNinja;
 using Managers;
+using Screens;
 
 namespace GameObjects
 {
@@ -45,16 +46,16 @@ namespace GameObjects
             // texture lookups.
             _sprites = new Drawing.Sprite[10];
             
-            _sprites[0] = InitSprite(Game1.GetTexture("game-enemy-shuriken1"), 72, 72); 
-            _sprites[1] = InitSprite(Game1.GetTexture("game-enemy-shuriken2"), 72, 72); 
-            _sprites[2] = InitSprite(Game1.GetTexture("game-enemy-shuriken3"), 80, 80); 
-            _sprites[3] = InitSprite(Game1.GetTexture("game-enemy-knife"), 100, 100); 
-            _sprites[4] = InitSprite(Game1.GetTexture("game-enemy-fork"), 92, 92); 
-            _sprites[5] = InitSprite(Game1.GetTexture("game-enemy-bottle"), 36, 100);
-            _sprites[6] = InitSprite(Game1.GetTexture("game-enemy-bomb"), 100, 100); 
-            _sprites[7] = InitSprite(Game1.GetTexture("game-enemy-fugu"), 150, 150);
-            _sprites[8] = InitSprite(Game1.GetTexture("game-enemy-flappy-left"), 115, 90);
-            _sprites[9] = InitSprite(Game1.GetTexture("game-enemy-flappy-right"), 115, 90);
+            _sprites[ENEMY_TYPE_SHURIKEN_1] = InitSprite(Game1.GetTexture("game-enemy-shuriken1"), 72, 72); 
+            _sprites[ENEMY_TYPE_SHURIKEN_2] = InitSprite(Game1.GetTexture("game-enemy-shuriken2"), 72, 72); 
+            _sprites[ENEMY_TYPE_SHURIKEN_3] = InitSprite(Game1.GetTexture("game-enemy-shuriken3"), 80, 80); 
+            _sprites[ENEMY_TYPE_KNIFE] = InitSprite(Game1.GetTexture("game-enemy-knife"), 100, 100); 
+            _sprites[ENEMY_TYPE_FORK] = InitSprite(Game1.GetTexture("game-enemy-fork"), 92, 92); 
+            _sprites[ENEMY_TYPE_BOTTLE] = InitSprite(Game1.GetTexture("game-enemy-bottle"), 36, 100);
+            _sprites[ENEMY_TYPE_BOMB] = InitSprite(Game1.GetTexture("game-enemy-bomb"), 100, 100); 
+            _sprites[ENEMY_TYPE_FUGU] = InitSprite(Game1.GetTexture("game-enemy-fugu"), 150, 150);
+            _sprites[ENEMY_TYPE_FLAPPY_LEFT] = InitSprite(Game1.GetTexture("game-enemy-flappy-left"), 115, 90);
+            _sprites[ENEMY_TYPE_FLAPPY_RIGHT] = InitSprite(Game1.GetTexture("game-enemy-flappy-right"), 115, 90);
         }
 
         private Drawing.Sprite InitSprite(Texture2D spriteSheet, int width, int height)
@@ -211,9 +212,8 @@ namespace GameObjects
                 case ENEMY_TYPE_SHURIKEN_1:
                 case ENEMY_TYPE_SHURIKEN_2:
                 case ENEMY_TYPE_SHURIKEN_3:
-                    // Shuriken sound depends on which body part hit it: parts 0 and 1 use one
-                    // sound, all others another.
-                    if (bodyPartHitWith == 0 || bodyPartHitWith == 1)
+                    // Shurikens sound a punch when a hand hits them and a kick otherwise.
+                    if (bodyPartHitWith == GameScreen.BODY_PART_HAND_LEFT || bodyPartHitWith == GameScreen.BODY_PART_HAND_RIGHT)
                     {
                         Game1.SoundManager.PlaySoundEffect(SoundManager.SND_HIT_PUNCH);
                     }

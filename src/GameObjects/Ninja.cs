@@ -529,25 +529,25 @@ namespace GameObjects
 
 			switch (bodyPart)
 			{
-				case 0:
+				case GameScreen.BODY_PART_HAND_LEFT:
 					_bodyMoveTo.X = _bodyBasePosition.X - 10;
 					_bodyMoveTo.Y = _bodyBasePosition.Y - 10;
 					_headMoveTo.X = _headBasePosition.X + 5;
 					_headMoveTo.Y = _headBasePosition.Y + 5;
 					break;
-				case 1:
+				case GameScreen.BODY_PART_HAND_RIGHT:
 					_bodyMoveTo.X = _bodyBasePosition.X + 10;
 					_bodyMoveTo.Y = _bodyBasePosition.Y - 10;
 					_headMoveTo.X = _headBasePosition.X - 5;
 					_headMoveTo.Y = _headBasePosition.Y + 5;
 					break;
-				case 2:
+				case GameScreen.BODY_PART_FOOT_LEFT:
 					_bodyMoveTo.X = _bodyBasePosition.X - 10;
 					_bodyMoveTo.Y = _bodyBasePosition.Y + 10;
 					_headMoveTo.X = _headBasePosition.X + 5;
 					_headMoveTo.Y = _headBasePosition.Y - 5;
 					break;
-				case 3:
+				case GameScreen.BODY_PART_FOOT_RIGHT:
 					_bodyMoveTo.X = _bodyBasePosition.X + 10;
 					_bodyMoveTo.Y = _bodyBasePosition.Y + 10;
 					_headMoveTo.X = _headBasePosition.X - 5;
@@ -659,9 +659,8 @@ namespace GameObjects
 		{
 			_eyes.StopAnimation();
 			_eyes.KillAllTweens();
-			// The eyes go from the normal frame to the attack frame; the last two values are
-			// passed on to Sprite.Animate as given.
-			_eyes.Animate(Ninja.EYE_FRAME_NORMAL, Ninja.EYE_FRAME_ATTACK, 0.25f, 0, 3);
+			// The eyes show the attack frame for 0.25 s, then flip back to the normal frame.
+			_eyes.Animate(Ninja.EYE_FRAME_NORMAL, Ninja.EYE_FRAME_ATTACK, 0.25f, 0, Sprite.ANIMATION_TYPE_TWO_FRAME_FLIP_BACK);
 		}
 
 		public void EyesHit(int endFrame)

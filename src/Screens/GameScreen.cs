@@ -1352,7 +1352,7 @@ namespace Screens {
                     break;
                 case STATE_DYING:
                     Game1.SoundManager.PlaySoundEffect(SoundManager.SND_NINJA_HIT);
-                    ShakeScreen(2);
+                    ShakeScreen(SHAKE_TYPE_HEAVY);
                     // _enemyThatHitNinja must already be set, which the collision check does
                     // before entering this state.
                     TriggerHitPoint(_enemyThatHitNinja.X, _enemyThatHitNinja.Y);
@@ -1676,7 +1676,7 @@ namespace Screens {
                 // Flappies are animated
                 if (enemyType == Enemy.ENEMY_TYPE_FLAPPY_RIGHT || enemyType == Enemy.ENEMY_TYPE_FLAPPY_LEFT) {
                     Game1.SoundManager.PlaySoundEffect(SoundManager.SND_SPEECH_BIRDY);
-                    _enemyToTrigger.GetCurrentSprite().Animate(0, 2, 0.4f, 0, 1);
+                    _enemyToTrigger.GetCurrentSprite().Animate(0, 2, 0.4f, 0, Sprite.ANIMATION_TYPE_LOOP);
                 }
             }
         }
@@ -1713,7 +1713,7 @@ namespace Screens {
 
                 // Get one of the first three
 
-                return Utils.GetRandomRangeInt(0, 2); // First three are knife, sword, star
+                return Utils.GetRandomRangeInt(Enemy.ENEMY_TYPE_SHURIKEN_1, Enemy.ENEMY_TYPE_SHURIKEN_3); // First three are the shurikens
 
             } else if (_score <= 20) {
 
@@ -1733,7 +1733,7 @@ namespace Screens {
                     return Enemy.ENEMY_TYPE_BOTTLE;
 
                 } else {
-                    return Utils.GetRandomRangeInt(0, 2);
+                    return Utils.GetRandomRangeInt(Enemy.ENEMY_TYPE_SHURIKEN_1, Enemy.ENEMY_TYPE_SHURIKEN_3);
                 }
 
             } else {
@@ -1751,7 +1751,7 @@ namespace Screens {
                     return Enemy.ENEMY_TYPE_BOTTLE;
 
                 } else {
-                    return Utils.GetRandomRangeInt(0, 2);
+                    return Utils.GetRandomRangeInt(Enemy.ENEMY_TYPE_SHURIKEN_1, Enemy.ENEMY_TYPE_SHURIKEN_3);
                 }
             }
         }
@@ -1775,7 +1775,7 @@ namespace Screens {
 
                         if (_numLives > 0) {
                             Game1.SoundManager.PlaySoundEffect(SoundManager.SND_NINJA_HIT);
-                            ShakeScreen(1);
+                            ShakeScreen(SHAKE_TYPE_MEDIUM);
                             TriggerHitPoint(_enemyThatHitNinja.X, _enemyThatHitNinja.Y);
                             enemy.Deactivate();
 
@@ -1814,7 +1814,7 @@ namespace Screens {
 
                                     if (enemyType == Enemy.ENEMY_TYPE_BOMB) {
 
-                                        ShakeScreen(1);
+                                        ShakeScreen(SHAKE_TYPE_MEDIUM);
                                         color = Color.Red;
                                         TriggerSmokeClouds(enemy.GetCurrentSpritePosition());
 
@@ -1869,7 +1869,7 @@ namespace Screens {
             _flappyFront.TweenScale.Ended += () => {
                 _flappyFront.TweenScale = null;
                 Game1.SoundManager.PlaySoundEffect(SoundManager.SND_HIT_FLAPPY);
-                ShakeScreen(2);
+                ShakeScreen(SHAKE_TYPE_HEAVY);
                 TriggerFlappyFeathers(_flappyFront.GetPosition());
                 _flappyFront.TweenPosition = new Vector2Tweener(_flappyFront.GetPosition(), new Vector2(Game1.BASE_DEVICE_CENTER_X, Game1.BASE_DEVICE_HEIGHT), 2, Quartic.EaseIn);
                 _flappyFront.TweenPosition.Ended += () => {
@@ -1940,11 +1940,11 @@ namespace Screens {
             HitText hitText = GetNextAvailableHitText();
             if (hitText != null) {
 
-                int hitTextType = 0;
+                int hitTextType = HitText.HIT_TEXT_BLOCK;
                 if (enemyType == Enemy.ENEMY_TYPE_BOMB) {
-                    hitTextType = 1;
+                    hitTextType = HitText.HIT_TEXT_BOOM;
                 } else if (enemyType == Enemy.ENEMY_TYPE_FUGU) {
-                    hitTextType = 2;
+                    hitTextType = HitText.HIT_TEXT_SPLAT;
                 }
 
                 // Random rotation
@@ -1962,8 +1962,7 @@ namespace Screens {
         private void ShowHitText_Damage(Vector2 position) {
             HitText hitText = GetNextAvailableHitText();
             if (hitText != null) {
-                // Type 3 is the damage text shown when the ninja is hit.
-                hitText.Activate(position.X, position.Y, 3, Color.Red);
+                hitText.Activate(position.X, position.Y, HitText.HIT_TEXT_OUCH, Color.Red);
             }
         }
 
