@@ -461,7 +461,7 @@ public static class Utils
 	
 	public static void FillRectangle(SpriteBatch spriteBatch, Rectangle rect, Microsoft.Xna.Framework.Color color, bool scaleHeight)
 	{
-		spriteBatch.Draw(Game1.GetTexture("single-pixel"), Utils.GetScaledRectangle(rect, scaleHeight), color);
+		spriteBatch.Draw(Game1.GetTexture(Game1.TEXTURE_SINGLE_PIXEL), Utils.GetScaledRectangle(rect, scaleHeight), color);
 	}
 		
 	public static Rectangle GetScaledRectangle(float x, float y, float width, float height, bool scaleHeight)

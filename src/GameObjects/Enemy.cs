@@ -46,16 +46,16 @@ namespace GameObjects
             // texture lookups.
             _sprites = new Drawing.Sprite[10];
             
-            _sprites[ENEMY_TYPE_SHURIKEN_1] = InitSprite(Game1.GetTexture("game-enemy-shuriken1"), 72, 72); 
-            _sprites[ENEMY_TYPE_SHURIKEN_2] = InitSprite(Game1.GetTexture("game-enemy-shuriken2"), 72, 72); 
-            _sprites[ENEMY_TYPE_SHURIKEN_3] = InitSprite(Game1.GetTexture("game-enemy-shuriken3"), 80, 80); 
-            _sprites[ENEMY_TYPE_KNIFE] = InitSprite(Game1.GetTexture("game-enemy-knife"), 100, 100); 
-            _sprites[ENEMY_TYPE_FORK] = InitSprite(Game1.GetTexture("game-enemy-fork"), 92, 92); 
-            _sprites[ENEMY_TYPE_BOTTLE] = InitSprite(Game1.GetTexture("game-enemy-bottle"), 36, 100);
-            _sprites[ENEMY_TYPE_BOMB] = InitSprite(Game1.GetTexture("game-enemy-bomb"), 100, 100); 
-            _sprites[ENEMY_TYPE_FUGU] = InitSprite(Game1.GetTexture("game-enemy-fugu"), 150, 150);
-            _sprites[ENEMY_TYPE_FLAPPY_LEFT] = InitSprite(Game1.GetTexture("game-enemy-flappy-left"), 115, 90);
-            _sprites[ENEMY_TYPE_FLAPPY_RIGHT] = InitSprite(Game1.GetTexture("game-enemy-flappy-right"), 115, 90);
+            _sprites[ENEMY_TYPE_SHURIKEN_1] = InitSprite(Game1.GetTexture(Game1.TEXTURE_GAME_ENEMY_SHURIKEN_1), 72, 72); 
+            _sprites[ENEMY_TYPE_SHURIKEN_2] = InitSprite(Game1.GetTexture(Game1.TEXTURE_GAME_ENEMY_SHURIKEN_2), 72, 72); 
+            _sprites[ENEMY_TYPE_SHURIKEN_3] = InitSprite(Game1.GetTexture(Game1.TEXTURE_GAME_ENEMY_SHURIKEN_3), 80, 80); 
+            _sprites[ENEMY_TYPE_KNIFE] = InitSprite(Game1.GetTexture(Game1.TEXTURE_GAME_ENEMY_KNIFE), 100, 100); 
+            _sprites[ENEMY_TYPE_FORK] = InitSprite(Game1.GetTexture(Game1.TEXTURE_GAME_ENEMY_FORK), 92, 92); 
+            _sprites[ENEMY_TYPE_BOTTLE] = InitSprite(Game1.GetTexture(Game1.TEXTURE_GAME_ENEMY_BOTTLE), 36, 100);
+            _sprites[ENEMY_TYPE_BOMB] = InitSprite(Game1.GetTexture(Game1.TEXTURE_GAME_ENEMY_BOMB), 100, 100); 
+            _sprites[ENEMY_TYPE_FUGU] = InitSprite(Game1.GetTexture(Game1.TEXTURE_GAME_ENEMY_FUGU), 150, 150);
+            _sprites[ENEMY_TYPE_FLAPPY_LEFT] = InitSprite(Game1.GetTexture(Game1.TEXTURE_GAME_ENEMY_FLAPPY_LEFT), 115, 90);
+            _sprites[ENEMY_TYPE_FLAPPY_RIGHT] = InitSprite(Game1.GetTexture(Game1.TEXTURE_GAME_ENEMY_FLAPPY_RIGHT), 115, 90);
         }
 
         private Drawing.Sprite InitSprite(Texture2D spriteSheet, int width, int height)

@@ -88,24 +88,24 @@ namespace GameObjects
 
 			FIGHTING_Y = 400f;
 
-			_head = new Sprite(Game1.GetTexture("game-ninja-head"), 240, 140);
+			_head = new Sprite(Game1.GetTexture(Game1.TEXTURE_GAME_NINJA_HEAD), 240, 140);
 			_head.Origin = new Vector2(_head.Width/2f, 0);
 			_head.Visible = true;
 
-			_eyes = new Sprite(Game1.GetTexture("game-ninja-eyes"), 80, 30);
+			_eyes = new Sprite(Game1.GetTexture(Game1.TEXTURE_GAME_NINJA_EYES), 80, 30);
 			_eyes.Origin = new Vector2(_eyes.Width/2f, _eyes.Height/2f);
 			_eyes.Visible = true;
 
-			_bandana = new Sprite(Game1.GetTexture("game-ninja-bandanas"), 240, 96);
+			_bandana = new Sprite(Game1.GetTexture(Game1.TEXTURE_GAME_NINJA_BANDANAS), 240, 96);
 			_bandana.Origin = new Vector2(_bandana.Width/2f, 0);
 			_bandana.Visible = true;
 
-			_sword = new Sprite(Game1.GetTexture("game-ninja-sword"), 70, 256);
+			_sword = new Sprite(Game1.GetTexture(Game1.TEXTURE_GAME_NINJA_SWORD), 70, 256);
 			_sword.Origin = new Vector2(_sword.Width/2f, _sword.Height/2f);
 			_sword.Rotation = Utils.DegreesToRadians(70);
 			_sword.Visible = true;
 
-			_swordScarf = new Sprite(Game1.GetTexture("game-ninja-sword-scarfs"), 64, 96);
+			_swordScarf = new Sprite(Game1.GetTexture(Game1.TEXTURE_GAME_NINJA_SWORD_SCARFS), 64, 96);
 			_swordScarf.Origin = new Vector2(_swordScarf.Width/2f, 0);
 			_swordScarf.Visible = true;
 
@@ -113,7 +113,7 @@ namespace GameObjects
 			_levelUpSwords = new Sprite[6];
 			for (int i=0; i<_levelUpSwords.Length; i++)
 			{
-				_levelUpSwords[i] = new Sprite(Game1.GetTexture("game-level-up-sword"), 86, 256);
+				_levelUpSwords[i] = new Sprite(Game1.GetTexture(Game1.TEXTURE_GAME_LEVEL_UP_SWORD), 86, 256);
 				_levelUpSwords[i].Origin = new Vector2(_levelUpSwords[i].Width/2f, _levelUpSwords[i].Height);
 				_levelUpSwords[i].Alpha = alpha;
 				_levelUpSwords[i].Visible = false;
@@ -122,11 +122,11 @@ namespace GameObjects
 				alpha -= SWORD_SCARF_MOVE_FRICTION;
 			}
 
-			_levelUpSwordFlash = new Sprite(Game1.GetTexture("game-level-up-sword-flash"), 194, 96);
+			_levelUpSwordFlash = new Sprite(Game1.GetTexture(Game1.TEXTURE_GAME_LEVEL_UP_SWORD_FLASH), 194, 96);
 			_levelUpSwordFlash.Origin = new Vector2(0, _levelUpSwordFlash.Height/2f);
 			_levelUpSwordFlash.Visible = false;
 
-			_levelUpBadge = new Sprite(Game1.GetTexture("game-level-up-badges"), 250, 250);
+			_levelUpBadge = new Sprite(Game1.GetTexture(Game1.TEXTURE_GAME_LEVEL_UP_BADGES), 250, 250);
 			_levelUpBadge.Origin = new Vector2(_levelUpBadge.Width/2f, _levelUpBadge.Height/2f);
 			_levelUpBadge.X = Game1.BASE_DEVICE_CENTER_X;
 			_levelUpBadge.Visible = false;
@@ -138,7 +138,7 @@ namespace GameObjects
 			_headBasePosition = new Vector2(0, 0);
 			_bodyBasePosition = new Vector2(0, 0);
 
-			_txtLevelUp = new TextSprite(Game1.GetFont("04b24-pt50"), Game1.COLOR_TEXT_4);
+			_txtLevelUp = new TextSprite(Game1.GetFont(Game1.FONT_04B24_PT_50), Game1.COLOR_TEXT_4);
 			_txtLevelUp.Text = "LEVEL UP!";
 			_txtLevelUp.Origin = new Vector2(_txtLevelUp.Width/2f, _txtLevelUp.Height/2f);
 			_txtLevelUp.Visible = false;
@@ -156,7 +156,7 @@ namespace GameObjects
 				_levelUpStarVelocities.Add(new Vector2(7 * (float)Math.Cos(radians), 7 * (float)Math.Sin(radians)));
 			}
 
-			Texture2D textureStar = Game1.GetTexture("game-level-up-star");
+			Texture2D textureStar = Game1.GetTexture(Game1.TEXTURE_GAME_LEVEL_UP_STAR);
 			_levelUpStars = new Star[_levelUpStarPositions.Count];
 			for (int i=0; i<_levelUpStars.Length; i++)
 			{

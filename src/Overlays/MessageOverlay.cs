@@ -80,7 +80,7 @@ namespace Overlays
 		/// and touch handling use both without a null check.
 		/// </summary>
 		public void Init(string title, string[] lines, Button btn1, Button btn2, int yOffset, System.Delegate btn1ClickDelegate, System.Delegate btn2ClickDelegate) {
-			_txtTitle = new TextSprite(Game1.GetFont("04b24-pt34"), TITLE_COLOR);
+			_txtTitle = new TextSprite(Game1.GetFont(Game1.FONT_04B24_PT_34), TITLE_COLOR);
 			_txtTitle.Text = title;
 			_txtTitle.Origin = new Vector2(_txtTitle.GetTextSize().X / 2, 0);
 			
@@ -101,7 +101,7 @@ namespace Overlays
 			TextSprite txtLine;
 			
 			for (int i=0; i<lines.Length; i++) {
-				txtLine = new TextSprite(Game1.GetFont("04b24-pt32"), TEXT_COLOR);
+				txtLine = new TextSprite(Game1.GetFont(Game1.FONT_04B24_PT_32), TEXT_COLOR);
 				txtLine.Text = lines[i];
 				txtLine.Origin = new Vector2(txtLine.GetTextSize().X / 2, 0);
 				// Blank lines still take up a row's height, see GetTextHeight.

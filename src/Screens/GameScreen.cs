@@ -2734,7 +2734,7 @@ namespace Screens {
             try {
                 // Set background image to scoreboard
 
-                int resId = Utils.GetResourceIdFromName(Game.Activity, "drawable", "game_over_ninja_" + _ninja.GetBandanaColorName());
+                int resId = Utils.GetResourceIdFromName(Game.Activity, Utils.RESOURCE_TYPE_DRAWABLE, "game_over_ninja_" + _ninja.GetBandanaColorName());
                 _resultView.SetBackgroundResource(resId);
 
                 // Set score text color to Bandana color
@@ -2747,7 +2747,7 @@ namespace Screens {
 
                 // Set level name
 
-                int lvlResId = Utils.GetResourceIdFromName(Game.Activity, "drawable", "level_name_" + _ninja.GetBandanaColorName());
+                int lvlResId = Utils.GetResourceIdFromName(Game.Activity, Utils.RESOURCE_TYPE_DRAWABLE, "level_name_" + _ninja.GetBandanaColorName());
                 _levelNameImage.SetImageResource(lvlResId);
 
                 // Save image as png
