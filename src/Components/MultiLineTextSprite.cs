@@ -90,11 +90,7 @@ namespace Components
 			_lines = new TextSprite[lines.Length];
 
 			for (int i = 0; i < _lines.Length; ++i) {
-				// This reads the empty slot only to declare the variable; the new TextSprite is
-				// stored back at the end of the loop.
-				TextSprite line					= _lines[i];
-
-				line							= new TextSprite(font, color);
+				TextSprite line					= new TextSprite(font, color);
 				line.Text						= lines[i];
 
 				Vector2 size					= line.GetTextSize();

@@ -20,8 +20,8 @@ namespace Drawing
 		/// Each Update moves the spin value by 0.1, so a full swing from 1 to -1 takes about 20
 		/// frames.
 		/// </summary>
-		private float SPIN_SPEED					= (float) 0.1;
-		private float scaleXSpin					= (float) 1;
+		private float SPIN_SPEED					= 0.1f;
+		private float scaleXSpin					= 1f;
 
 		public SpinningSprite(Texture2D spriteSheet, int width, int height) : this(spriteSheet, width, height, -1)
 		{

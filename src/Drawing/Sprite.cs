@@ -205,7 +205,7 @@ namespace Drawing
 			}
 			else {
 				// The tween position is a frame number; UpdateTweens rounds it to pick the frame.
-				_tweenAnimate											= new XNATweener.Tweener((float) startFrame, (float) (startFrame + numFrames), durationSecs, 
+				_tweenAnimate											= new XNATweener.Tweener(startFrame, startFrame + numFrames, durationSecs, 
 																		  XNATweener.Linear.EaseNone);
 
 				_tweenAnimate.Ended										+= new EndHandler(() => {

@@ -248,8 +248,7 @@ public static class Utils
 		
 		// With clockfaceAngles, screen Y is used unflipped and 90 degrees added so 0 means up;
 		// otherwise Y is flipped for the usual counter-clockwise math angle.
-		float angleRadians = (float) Math.Atan2(clockfaceAngles ? y2 - y1 : y1 - y2, xDiff) + (clockfaceAngles ? Utils.DegreesToRadians(90) : 0);
-		return angleRadians;
+		return (float) Math.Atan2(clockfaceAngles ? y2 - y1 : y1 - y2, xDiff) + (clockfaceAngles ? Utils.DegreesToRadians(90) : 0);
 	}
 	
 	public static double GetDistanceBetweenPoints(Vector2 p1, Vector2 p2)
@@ -266,7 +265,7 @@ public static class Utils
 		{
 			// Attributes are read as int, so any fraction or missing attribute throws, and that is
 			// turned into a distance of 0.
-			return Utils.GetDistanceBetweenPoints(new Vector2((int) x1.Attribute("x"), (float) ((int) x1.Attribute("y"))), new Vector2((int) x2.Attribute("x"), (float) ((int) x2.Attribute("y"))));
+			return Utils.GetDistanceBetweenPoints(new Vector2((int) x1.Attribute("x"), (int) x1.Attribute("y")), new Vector2((int) x2.Attribute("x"), (int) x2.Attribute("y")));
 		}
 		catch(Exception ex)
 		{
@@ -279,7 +278,7 @@ public static class Utils
 		try
 		{
 			// Missing or non-integer attributes give (0, 0) instead of throwing.
-			return new Vector2((int) x.Attribute("x"), (float) ((int) x.Attribute("y")));
+			return new Vector2((int) x.Attribute("x"), (int) x.Attribute("y"));
 		}
 		catch(Exception ex)
 		{
@@ -419,7 +418,7 @@ public static class Utils
 	
 	public static string GetAccelerometerInfo() {
 		SensorManager sensorMgr= (SensorManager) Game.Activity.GetSystemService(Context.SensorService);
-		Sensor accelerometerSrv =  (Sensor) sensorMgr.GetDefaultSensor(Android.Hardware.SensorType.Accelerometer);
+		Sensor accelerometerSrv =  sensorMgr.GetDefaultSensor(Android.Hardware.SensorType.Accelerometer);
 		return "Accelerometer res: " + accelerometerSrv.Resolution + ", power: " + accelerometerSrv.Power + ", maxRange: " + accelerometerSrv.MaximumRange;
 	}
 
@@ -435,7 +434,7 @@ public static class Utils
 		Java.IO.File dir = new Java.IO.File(sdCard.AbsolutePath, "FingaNinja_DEBUG");
 		if(!dir.Exists()) dir.Mkdirs();
 		
-		DateTime now = new DateTime(System.DateTime.Now.Ticks);
+		DateTime now = DateTime.Now;
 		// The file name has one-second resolution, so lines within the same second are appended to
 		// one file.
 		using(StreamWriter logWriter = new StreamWriter(System.IO.Path.Combine(dir.AbsolutePath, now.ToString("dd-MM-yy_H-mm-ss") + ".txt"), true))
@@ -514,7 +513,7 @@ public static class Utils
 
 	        for(int y=0; y<bounds.Height; ++y) {
 	        	// Texture data is row-major, so the index is row times width plus column.
-	        	Microsoft.Xna.Framework.Color col = (Microsoft.Xna.Framework.Color) data[y * bounds.Width + x];
+	        	Microsoft.Xna.Framework.Color col = data[y * bounds.Width + x];
 	            bmp.SetPixel(x, y, new Android.Graphics.Color(col.R, col.G, col.B, col.A));
 	        }
 	    }

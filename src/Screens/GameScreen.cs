@@ -892,22 +892,22 @@ namespace Screens {
             // screen. The BEST and stat texts are aligned to this Y.
             float playButtonY = _titleDoorFrameBottom.Y + ((Game1.BASE_DEVICE_HEIGHT - _titleDoorFrameBottom.Y) / 2);
             _btnPlay = Utils.GetButton(Game1.GetTexture(Game1.TEXTURE_TITLE_BTN_PLAY),
-                (int)Game1.BASE_DEVICE_CENTER_X, playButtonY, 170, 170, true);
+                Game1.BASE_DEVICE_CENTER_X, playButtonY, 170, 170, true);
             _btnPlay.Origin = new Vector2(_btnPlay.Width / 2, _btnPlay.Height / 2);
 
             _btnRate = Utils.GetButton(Game1.GetTexture(Game1.TEXTURE_TITLE_BTN_RATE),
-                ((int)Game1.BASE_DEVICE_WIDTH - 60), 50, 100, 100, true);
+                Game1.BASE_DEVICE_WIDTH - 60, 50, 100, 100, true);
             _btnRate.Origin = new Vector2(_btnRate.Width / 2, 0);
 
             _btnSoundOn = Utils.GetButton(Game1.GetTexture(Game1.TEXTURE_TITLE_BTN_SOUND_ON),
-                (60), 50, 100, 100, true);
+                60, 50, 100, 100, true);
             _btnSoundOn.Origin = new Vector2(_btnSoundOn.Width / 2, 0);
             // Only one sound button is visible at a time. Visibility reflects the setting, and
             // RegisterButtonClick uses it to choose which one receives clicks.
             _btnSoundOn.Visible = Game1.SettingSound;
 
             _btnSoundOff = Utils.GetButton(Game1.GetTexture(Game1.TEXTURE_TITLE_BTN_SOUND_OFF),
-                (60), 50, 100, 100, true);
+                60, 50, 100, 100, true);
             _btnSoundOff.Origin = new Vector2(_btnSoundOff.Width / 2, 0);
             _btnSoundOff.Visible = !Game1.SettingSound;
 
@@ -1627,7 +1627,7 @@ namespace Screens {
                             int flappyPause = Utils.GetScaledValueInt(_score, 0, DIFFICULTY_MAX_OUT_SCORE, ENEMY_SEQ_PAUSE_SHORT_BEG, ENEMY_SEQ_PAUSE_SHORT_END);
                             // The flappy gets three short pauses of room. At score 0 this is 500 x
                             // 3 = 1500 ms.
-                            flappyPause = (int)Math.Round((float)(flappyPause * 3));
+                            flappyPause *= 3;
                             _nextEnemySequenceCheck = CurrMillis + flappyPause;
                         }
                     }
@@ -1727,7 +1727,7 @@ namespace Screens {
                 if (randEnemyType <= 30) {
                     // This picks a type in the inclusive range from ENEMY_TYPE_KNIFE to ENEMY_TYPE_FORK,
                     // so these constants must stay contiguous.
-                    return Utils.GetRandomRangeInt((int)Enemy.ENEMY_TYPE_KNIFE, (int)Enemy.ENEMY_TYPE_FORK);
+                    return Utils.GetRandomRangeInt(Enemy.ENEMY_TYPE_KNIFE, Enemy.ENEMY_TYPE_FORK);
 
                 } else if (randEnemyType <= 40) {
                     return Enemy.ENEMY_TYPE_BOTTLE;
@@ -1745,7 +1745,7 @@ namespace Screens {
                 }
 
                 if (randEnemyType <= 40) {
-                    return Utils.GetRandomRangeInt((int)Enemy.ENEMY_TYPE_KNIFE, (int)Enemy.ENEMY_TYPE_FORK);
+                    return Utils.GetRandomRangeInt(Enemy.ENEMY_TYPE_KNIFE, Enemy.ENEMY_TYPE_FORK);
 
                 } else if (randEnemyType <= 65) {
                     return Enemy.ENEMY_TYPE_BOTTLE;
@@ -2085,8 +2085,8 @@ namespace Screens {
                     _shaking = false;
                 } else {
                     _shakeMillis -= gameTime.ElapsedGameTime.Milliseconds;
-                    _xShake = (int)Math.Round((float)_xShakeInitial * ((float)_shakeMillis / (float)_shakeMillisInitial));
-                    _yShake = (int)Math.Round((float)_yShakeInitial * ((float)_shakeMillis / (float)_shakeMillisInitial));
+                    _xShake = (int)Math.Round(_xShakeInitial * ((float)_shakeMillis / _shakeMillisInitial));
+                    _yShake = (int)Math.Round(_yShakeInitial * ((float)_shakeMillis / _shakeMillisInitial));
                     _xShakeInitial *= -1;
                 }
             }
@@ -2175,7 +2175,7 @@ namespace Screens {
                     break;
                 case STAT_AVERAGE_SCORE:
                     _txtStatLabel.Text = "AVG";
-                    _txtStat.Text = (_numGames > 0) ? ((int)(_totalScore / _numGames)).ToString() : "0";
+                    _txtStat.Text = (_numGames > 0) ? (_totalScore / _numGames).ToString() : "0";
 
                     break;
             }
@@ -2809,7 +2809,7 @@ namespace Screens {
             _numGames++;
             Game1.StorageManager.SetStorageItem(StorageManager.STORAGE_NUM_GAMES, _numGames);
             // Whole seconds are rounded down, so 61999 ms adds 61.
-            _totalGameTimeSecs += (int)Math.Floor(_gameDurationMillis / (float)1000f);
+            _totalGameTimeSecs += (int)Math.Floor(_gameDurationMillis / 1000f);
             Game1.StorageManager.SetStorageItem(StorageManager.STORAGE_TOTAL_GAME_TIME, _totalGameTimeSecs);
         }
 
@@ -2853,7 +2853,7 @@ namespace Screens {
             }
             /************** SHAKE SCREEN ****************/
             SpriteBatch.Begin(SpriteSortMode.Deferred, BlendState.AlphaBlend);
-            SpriteBatch.Draw((Texture2D)_shakeRenderTarget, new Vector2(_xShake, _yShake), Color.White);
+            SpriteBatch.Draw(_shakeRenderTarget, new Vector2(_xShake, _yShake), Color.White);
             SpriteBatch.End();
             /************** END SHAKE SCREEN ***********/
         }

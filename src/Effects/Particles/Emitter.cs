@@ -384,7 +384,7 @@ namespace Effects.Particles
 				this._millisSinceLastEmission += gameTime.ElapsedGameTime.Milliseconds;
 				// get amount of particles that should've been emitted based on the number of total particles and the duration they should emit over
 				// if the emit time is zero or less, that means emit all of them immediately
-				var numParticlesToActuallyEmit = this._emitMillis > 0 ? (int)((this._millisSinceLastEmission / (float)this._emitMillis) * this._numParticlesToEmit) : this._numParticlesToEmit;
+				var numParticlesToActuallyEmit = this._emitMillis > 0 ? (int)((this._millisSinceLastEmission / this._emitMillis) * this._numParticlesToEmit) : this._numParticlesToEmit;
 				if (numParticlesToActuallyEmit > 0)
 				{
 					// reset this so we can determine next time when to emit
@@ -411,7 +411,7 @@ namespace Effects.Particles
 					particle.Rotate();
 
 					// update particle transparency to fade it out and eventually disappear based on the fade out duration
-					var fadeStep = (float)gameTime.ElapsedGameTime.Milliseconds / (float)this._fadeOutMillis;
+					var fadeStep = (float)gameTime.ElapsedGameTime.Milliseconds / this._fadeOutMillis;
 					particle._alpha -= fadeStep;
 					if (particle._alpha <= 0)
 					{
