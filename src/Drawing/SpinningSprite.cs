@@ -20,7 +20,7 @@ namespace Drawing
 		/// Each Update moves the spin value by 0.1, so a full swing from 1 to -1 takes about 20
 		/// frames.
 		/// </summary>
-		private float SPIN_SPEED					= 0.1f;
+		private float _spinSpeed					= 0.1f;
 		private float scaleXSpin					= 1f;
 
 		public SpinningSprite(Texture2D spriteSheet, int width, int height) : this(spriteSheet, width, height, -1)
@@ -40,7 +40,7 @@ namespace Drawing
 
 			// Scale.X uses the absolute value of this, so the sprite narrows to zero and widens
 			// again, looking like a turn.
-			scaleXSpin								= MathHelper.Clamp(scaleXSpin - SPIN_SPEED, -1, 1);
+			scaleXSpin								= MathHelper.Clamp(scaleXSpin - _spinSpeed, -1, 1);
 
 			if (scaleXSpin < 0) {
 				Scale.X								= scaleXSpin * -1;
@@ -51,7 +51,7 @@ namespace Drawing
 
 			// make sure we can only scale between 1 and -1
 			if (scaleXSpin <= -1 || scaleXSpin >= 1) {
-				SPIN_SPEED							*= -1;
+				_spinSpeed							*= -1;
 			}
 		}
 	}

@@ -378,9 +378,9 @@ public static class Utils
 	public static int GetBarHeight(string barType) {
 		// Asks the Android system resources; an id of 0 means no such dimension on this device, so
 		// 0 is returned.
-		int statusBarHeightResId = Game.Activity.Resources.GetIdentifier(barType, "dimen", "android");
-		if(statusBarHeightResId > 0) {
-			return Game.Activity.Resources.GetDimensionPixelSize(statusBarHeightResId);
+		int barHeightResId = Game.Activity.Resources.GetIdentifier(barType, "dimen", "android");
+		if(barHeightResId > 0) {
+			return Game.Activity.Resources.GetDimensionPixelSize(barHeightResId);
 		}
 		
 		return 0;
@@ -406,8 +406,8 @@ public static class Utils
 		try
 		{
 		Java.Lang.Runtime runtime = Java.Lang.Runtime.GetRuntime();
-		long usedMemInMB = (runtime.TotalMemory() - runtime.FreeMemory());
-		info = (float) Math.Round((double) usedMemInMB / 1048576L, 2) + " / " + (float) Math.Round((double) runtime.TotalMemory()/1048576L, 2) + " [" + (float) Math.Round((double) runtime.FreeMemory()/1048576L, 2) + " free]";
+		long usedMemInBytes = (runtime.TotalMemory() - runtime.FreeMemory());
+		info = (float) Math.Round((double) usedMemInBytes / 1048576L, 2) + " / " + (float) Math.Round((double) runtime.TotalMemory()/1048576L, 2) + " [" + (float) Math.Round((double) runtime.FreeMemory()/1048576L, 2) + " free]";
 		}
 		catch(Exception ex)
 		{

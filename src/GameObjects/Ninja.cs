@@ -119,7 +119,7 @@ namespace GameObjects
 				_levelUpSwords[i].Visible = false;
 				// Each trailing sword gets 0.15 less alpha than the one before (1.0, 0.85, 0.70
 				// ... 0.25), so the six copies read as a fading motion trail.
-				alpha -= SWORD_SCARF_MOVE_FRICTION;
+				alpha -= 0.15f;
 			}
 
 			_levelUpSwordFlash = new Sprite(Game1.GetTexture(Game1.TEXTURE_GAME_LEVEL_UP_SWORD_FLASH), 194, 96);

@@ -20,9 +20,9 @@ namespace Managers
 		/// Sends the score text and an optional image straight to the Twitter app. Returns false
 		/// when no installed activity's package name starts with the Twitter prefix.
 		/// </summary>
-		public bool Tweet(int blocks, string beltColor, string tempFileName) {
+		public bool Tweet(int points, string beltName, string tempFileName) {
 			Intent intent = new Intent(Android.Content.Intent.ActionSend);
-			intent.PutExtra(Android.Content.Intent.ExtraText, string.Format(TWITTER_TEXT, blocks.ToString(), beltColor));
+			intent.PutExtra(Android.Content.Intent.ExtraText, string.Format(TWITTER_TEXT, points.ToString(), beltName));
 			
 			// An empty file name sends text only; the type stays image/jpeg either way.
 			if (tempFileName.Length > 0) {
