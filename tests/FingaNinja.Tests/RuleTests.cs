@@ -10,7 +10,7 @@ using Xunit;
 namespace FingaNinja.Tests
 {
 	/// <summary>
-	/// The rules the jobs rest on: the storage line, level sequences and their points, difficulty
+	/// The rules the game rests on: the storage line, level sequences and their points, difficulty
 	/// scaling, the Utils arithmetic the game uses and tween timing.
 	/// </summary>
 	public class RuleTests

@@ -13,9 +13,9 @@ using Xunit;
 namespace FingaNinja.Tests
 {
 	/// <summary>
-	/// One test a job, through the game as Game1 and GameScreen join it.
+	/// What a player does, one test each, through the game as Game1 and GameScreen join it.
 	/// </summary>
-	public class GameJobTests
+	public class GameplayTests
 	{
 		const string Browser = "com.android.browser/.BrowserActivity=android.intent.action.VIEW:https";
 		const string Twitter = "com.twitter.android/.ComposerActivity=android.intent.action.SEND";
